@@ -1,0 +1,52 @@
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+
+namespace Draranor.Cameras
+{
+	/// <summary>
+	/// A camera for viper wings.
+	/// </summary>
+	public class WingCamera:Camera
+	{
+		/// <summary>
+		/// World space constructor.
+		/// </summary>
+		/// <param name="graphicsDevice">The graphics device.</param>
+		/// <param name="fieldOfViewInRadians">The filed of view in radians.</param>
+		public WingCamera(GraphicsDevice graphicsDevice,
+			float fieldOfViewInRadians):base(graphicsDevice, fieldOfViewInRadians)
+		{}
+
+		/// <summary>
+		/// Updates the view matrix of this instance.
+		/// </summary>
+		/// <param name="gameTime">The game time.</param>
+		/// <returns><code>true</code> if the view matrix changed.</returns>
+		public override bool update(GameTime gameTime)
+		{
+			// The position is never changed, so this camera never reports a new view.
+			position=position;
+
+			return false;
+		}
+
+		/// <summary>
+		/// Gets the view matrix.
+		/// </summary>
+		/// <returns>The view matrix.</returns>
+		public override Matrix getViewMatrix()
+		{
+			// The view is always the identity, whatever the position or offset.
+			return Matrix.Identity;
+		}
+
+		#region Fields
+
+		/// <summary>
+		/// Offset.
+		/// </summary>
+		protected Vector3 offset;
+
+		#endregion
+	}
+}
