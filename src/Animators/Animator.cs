@@ -18,6 +18,11 @@ namespace Draranor.Animators
     }
 
     /// <summary>
+    /// Signature for animation completion events.
+    /// </summary>
+    public delegate void CompletedEventHandler(object source, AnimationCompletedEventArgs eventArgs);
+
+    /// <summary>
     /// Holds a position and yaw, pitch and roll angles, and moves the position along its facing
     /// direction by speed on each update.
     /// </summary>

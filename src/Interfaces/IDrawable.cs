@@ -1,6 +1,6 @@
 using Microsoft.Xna.Framework.Graphics;
 using Draranor.Cameras;
-using Draranor.Types.TTransparencyHandling;
+using static Draranor.Types.TTransparencyHandling;
 
 namespace Draranor.Interfaces {
     /// <summary>

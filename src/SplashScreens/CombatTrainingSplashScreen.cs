@@ -3,11 +3,9 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Draranor.Cameras;
-using Draranor.Components.Backgrounds;
 using Draranor.Components.Requisites;
 using Draranor.Interfaces;
-using Draranor.Types.TTransformation;
-using Draranor.Types.TTransparencyHandling;
+using static Draranor.Types.TTransparencyHandling;
 
 namespace Draranor.SplashScreens {
     /// <summary>

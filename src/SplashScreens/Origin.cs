@@ -1,13 +1,11 @@
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Draranor.Animators;
 using Draranor.Cameras;
 using Draranor.Interfaces;
-using Draranor.Types.TTransformation;
-using Draranor.Types.TTransparencyHandling;
+using static Draranor.Types.TTransparencyHandling;
 using Rectangle = Microsoft.Xna.Framework.Rectangle;
 
 namespace Draranor.SplashScreens {

@@ -2,7 +2,7 @@ using System;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Content;
 using Draranor.Cameras;
-using Draranor.Types.TTransparencyHandling;
+using static Draranor.Types.TTransparencyHandling;
 
 namespace Draranor.Components.Requisites
 {

@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Draranor.Cameras;
-using Draranor.Types.TTransparencyHandling;
+using static Draranor.Types.TTransparencyHandling;
 
 namespace Draranor.Components.Requisites
 {
