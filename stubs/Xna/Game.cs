@@ -30,14 +30,17 @@ namespace Microsoft.Xna.Framework
 
     public class GameWindow
     {
-        private readonly Form form;
+        private readonly IntPtr handle;
 
         internal GameWindow(Form form)
         {
-            this.form = form;
+            handle = form.Handle;
         }
 
-        public IntPtr Handle { get { return form.Handle; } }
+        /// <summary>
+        /// The window's handle for its whole life, also once the window is gone.
+        /// </summary>
+        public IntPtr Handle { get { return handle; } }
     }
 
     public class GraphicsDeviceInformation
@@ -154,7 +157,8 @@ namespace Microsoft.Xna.Framework
             while (!exitRequested)
             {
                 Application.DoEvents();
-                if (form.IsDisposed || !form.Visible)
+                // Closed, or destroyed from outside, as when a preview's host window is closed.
+                if (form.IsDisposed || !form.IsHandleCreated || !form.Visible)
                     break;
                 TimeSpan now = clock.Elapsed;
                 GameTime gameTime = new GameTime(now, now - lastFrame);

@@ -82,12 +82,14 @@ namespace Microsoft.Xna.Framework.Graphics
             tint.Matrix11 = color.G / 255f;
             tint.Matrix22 = color.B / 255f;
             tint.Matrix33 = color.A / 255f;
+            // Half a texel in from each edge, as clamped addressing gives: libgdiplus samples
+            // outside the image when it scales, which would fade the edges.
             using (ImageAttributes attributes = new ImageAttributes())
             {
                 attributes.SetColorMatrix(tint);
                 graphics.DrawImage(texture.bitmap,
                     new Drawing.Rectangle(destinationRectangle.X, destinationRectangle.Y, destinationRectangle.Width, destinationRectangle.Height),
-                    0, 0, texture.Width, texture.Height, Drawing.GraphicsUnit.Pixel, attributes);
+                    0.5f, 0.5f, texture.Width - 1, texture.Height - 1, Drawing.GraphicsUnit.Pixel, attributes);
             }
         }
 
