@@ -6,7 +6,6 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using Draranor.CombatTraining;
-using Draranor.ScreenSaver;
 using Xunit;
 
 namespace CombatTraining.Tests

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing.Imaging;
 using System.IO;
-using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Draranor.Basics;
