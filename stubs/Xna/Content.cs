@@ -18,7 +18,7 @@ namespace Microsoft.Xna.Framework.Content
         }
     }
 
-    public class ContentManager : IDisposable
+    public class ContentManager
     {
         private readonly Dictionary<string, object> loadedAssets = new Dictionary<string, object>();
 
@@ -92,11 +92,6 @@ namespace Microsoft.Xna.Framework.Content
             IEnumerable<EffectParameter> parameters = Regex.Matches(outsideBlocks, @"(?:^|[;#])\s*(?:uniform\s+|shared\s+)?\w+\s+(\w+)\s*(?=[=;:])")
                 .Cast<Match>().Select(match => new EffectParameter(match.Groups[1].Value));
             return new Effect(techniques.ToList(), parameters.ToList());
-        }
-
-        public void Dispose()
-        {
-            loadedAssets.Clear();
         }
     }
 }

@@ -21,8 +21,6 @@ namespace Microsoft.Xna.Framework.Graphics
 
         public T this[string name] { get { return items.FirstOrDefault(item => item.Name == name); } }
 
-        public int Count { get { return items.Count; } }
-
         public IEnumerator<T> GetEnumerator()
         {
             return items.GetEnumerator();

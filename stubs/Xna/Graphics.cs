@@ -6,21 +6,21 @@ using Drawing = System.Drawing;
 
 namespace Microsoft.Xna.Framework.Graphics
 {
-    public enum SurfaceFormat { Color, Unknown }
+    public enum SurfaceFormat { Color }
 
-    public enum DeviceType { Hardware, Reference }
+    public enum DeviceType { Hardware }
 
     public enum MultiSampleType { None, TwoSamples, FourSamples, EightSamples, TenSamples, TwelveSamples, FourteenSamples, SixteenSamples }
 
-    public enum CullMode { None, CullClockwiseFace, CullCounterClockwiseFace }
+    public enum CullMode { None }
 
-    public enum Blend { Zero, One, SourceAlpha, InverseSourceAlpha }
+    public enum Blend { One }
 
-    public enum BlendFunction { Add, Subtract }
+    public enum BlendFunction { Add }
 
     public enum PrimitiveType { PointList, TriangleList }
 
-    public enum VertexElementFormat { Single, Vector2, Vector3, Vector4, Color }
+    public enum VertexElementFormat { Single, Vector2, Vector3, Color }
 
     public enum VertexElementMethod { Default }
 
@@ -115,8 +115,6 @@ namespace Microsoft.Xna.Framework.Graphics
 
     public struct Viewport
     {
-        public int X { get; set; }
-        public int Y { get; set; }
         public int Width { get; set; }
         public int Height { get; set; }
     }
@@ -215,7 +213,7 @@ namespace Microsoft.Xna.Framework.Graphics
         };
     }
 
-    public class GraphicsDevice : IDisposable
+    public class GraphicsDevice
     {
         private readonly IntPtr windowHandle;
         private readonly RenderState renderState = new RenderState();
@@ -276,11 +274,6 @@ namespace Microsoft.Xna.Framework.Graphics
             int vertexCount = primitiveType == PrimitiveType.TriangleList ? primitiveCount * 3 : primitiveCount;
             if (primitiveCount <= 0 || vertexOffset < 0 || vertexOffset + vertexCount > vertexData.Length)
                 throw new ArgumentOutOfRangeException("primitiveCount");
-        }
-
-        public void Dispose()
-        {
-            backBuffer.Dispose();
         }
     }
 }

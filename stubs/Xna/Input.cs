@@ -88,7 +88,6 @@ namespace Microsoft.Xna.Framework.Input
     /// </summary>
     public struct GamePadState
     {
-        public bool IsConnected { get { return false; } }
     }
 
     public static class GamePad

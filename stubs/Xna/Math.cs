@@ -96,11 +96,6 @@ namespace Microsoft.Xna.Framework
         {
             return new Vector3(value.X / divider, value.Y / divider, value.Z / divider);
         }
-
-        public override string ToString()
-        {
-            return "{X:" + X + " Y:" + Y + " Z:" + Z + "}";
-        }
     }
 
     public struct Matrix

@@ -8,13 +8,13 @@ using Drawing = System.Drawing;
 
 namespace Microsoft.Xna.Framework.Graphics
 {
-    public enum SpriteBlendMode { None, AlphaBlend, Additive }
+    public enum SpriteBlendMode { None, AlphaBlend }
 
-    public enum SpriteSortMode { Deferred, Immediate, Texture, BackToFront, FrontToBack }
+    public enum SpriteSortMode { Immediate }
 
-    public enum SaveStateMode { None, SaveState }
+    public enum SaveStateMode { SaveState }
 
-    public enum SpriteEffects { None, FlipHorizontally, FlipVertically }
+    public enum SpriteEffects { None }
 
     public abstract class Texture
     {
@@ -51,7 +51,7 @@ namespace Microsoft.Xna.Framework.Graphics
         }
     }
 
-    public class SpriteBatch : IDisposable
+    public class SpriteBatch
     {
         private readonly GraphicsDevice graphicsDevice;
         private Drawing.Graphics graphics;
@@ -115,12 +115,6 @@ namespace Microsoft.Xna.Framework.Graphics
                 throw new InvalidOperationException("Begin must be called before End.");
             graphics.Dispose();
             graphics = null;
-        }
-
-        public void Dispose()
-        {
-            if (graphics != null)
-                graphics.Dispose();
         }
     }
 }
