@@ -240,9 +240,6 @@ namespace Draranor.Animators
             }
 
             currentTime = gameTime.TotalRealTime;
-            // The value is computed under the state from the previous call, before any transition
-            // below.
-            double result = getValue();
 
             // Determine state
             if (currentTime < speedUpCompleteTime)
@@ -268,12 +265,18 @@ namespace Draranor.Animators
             }
             else
             {
-                // When the time has passed, the state becomes Inactive, and a further update
-                // throws, so callers must check isActive first.
+                // When the time has passed, the value is the slow-down curve's at its end, the
+                // target; the state becomes Inactive, and a further update throws, so callers must
+                // check isActive first.
+                currentTime = slowDownCompleteTime;
+                state = AnimationState.SlowDown;
+                double result = getValue();
                 setState(AnimationState.Inactive, gameTime);
+                return result;
             }
 
-            return result;
+            // The value is computed under the state that the current time lies in.
+            return getValue();
         }
     }
 

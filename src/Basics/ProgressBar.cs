@@ -63,7 +63,7 @@ namespace Draranor.Basics
             Point positionPoint = new Point((int)position.X, (int)position.Y);
             Point sizePoint = new Point((int)this.size.X, (int)this.size.Y);
 
-            // A new SpriteBatch is made on every call; SaveState restores device state so the 3D
+            // A new SpriteBatch is made on every call and disposed after it; SaveState restores device state so the 3D
             // renderer is not disturbed.
             spriteBatch = new SpriteBatch(graphicsDevice);
             spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.SaveState);
@@ -87,10 +87,11 @@ namespace Draranor.Basics
             // current percentage
             spriteBatch.Draw(texture,
                 new Rectangle(positionPoint.X + 4, positionPoint.Y + 4,
-                    (int)((float)currentStepNumber / (float)numberOfSteps * (float)sizePoint.X - 6), sizePoint.Y - 6),
+                    (int)((float)currentStepNumber / (float)numberOfSteps * (float)(sizePoint.X - 6)), sizePoint.Y - 6),
                 Color.White);
 
             spriteBatch.End();
+            spriteBatch.Dispose();
         }
 
         public void draw(bool increment)

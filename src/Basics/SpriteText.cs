@@ -19,7 +19,7 @@ namespace Draranor.Basics
 
         /// <summary>
         /// Static fields: every instance overwrites them, so all texts share the most recently
-        /// created device and SpriteBatch.
+        /// created device and SpriteBatch; the one it replaces is disposed.
         /// </summary>
         private static GraphicsDevice graphicsDevice;
         private static SpriteBatch spriteBatch;
@@ -32,6 +32,8 @@ namespace Draranor.Basics
             this.scale = scale;
             this.position = position;
             this.highlighted = highlighted;
+            if (spriteBatch != null)
+                spriteBatch.Dispose();
             spriteBatch = new SpriteBatch(graphicsDevice);
         }
 

@@ -22,8 +22,7 @@ namespace Draranor.Cameras
         }
 
         /// <summary>
-        /// This chain passes a null provider, and the main constructor calls getPosition on it
-        /// before its body runs, so the provider must not be null.
+        /// This chain passes a null provider: the camera then stays at the origin, unturned.
         /// </summary>
         public CockpitCamera(GraphicsDevice graphicsDevice, float fieldOfViewInRadians, float nearPlaneDistance, float farPlaneDistance)
             : this(graphicsDevice, fieldOfViewInRadians, nearPlaneDistance, farPlaneDistance, Vector3.Forward, Vector3.Backward, Vector3.Zero, null, Vector3.Up)
@@ -31,7 +30,7 @@ namespace Draranor.Cameras
         }
 
         public CockpitCamera(GraphicsDevice graphicsDevice, float fieldOfViewInRadians, float nearPlaneDistance, float farPlaneDistance, Vector3 offset, Vector3 targetPosition, Vector3 drift, IVesselDataProvider vesselDataProvider, Vector3 upDirection)
-            : base(graphicsDevice, fieldOfViewInRadians, nearPlaneDistance, farPlaneDistance, vesselDataProvider.getPosition(), targetPosition, upDirection)
+            : base(graphicsDevice, fieldOfViewInRadians, nearPlaneDistance, farPlaneDistance, vesselDataProvider == null ? Vector3.Zero : vesselDataProvider.getPosition(), targetPosition, upDirection)
         {
             this.drift = drift;
             this.offset = offset;
@@ -42,13 +41,14 @@ namespace Draranor.Cameras
         public override bool update(GameTime gameTime)
         {
             // Only the position is copied here; the rotation is read live in getViewMatrix.
-            position = vesselDataProvider.getPosition();
+            if (vesselDataProvider != null)
+                position = vesselDataProvider.getPosition();
             return false;
         }
 
         public override Matrix getViewMatrix()
         {
-            Matrix rotation = Matrix.CreateFromYawPitchRoll(vesselDataProvider.getYaw(), vesselDataProvider.getPitch(), vesselDataProvider.getRoll());
+            Matrix rotation = vesselDataProvider == null ? Matrix.Identity : Matrix.CreateFromYawPitchRoll(vesselDataProvider.getYaw(), vesselDataProvider.getPitch(), vesselDataProvider.getRoll());
             // Every getViewMatrix call increments updateCount and moves the eye another drift/1000
             // along vessel axes. After 1000 calls, the eye sits one full drift from the offset.
             Vector3 position = this.position + Vector3.Transform(offset + ((drift / 1000) * updateCount++), rotation);

@@ -45,12 +45,13 @@ namespace Draranor.SplashScreens
 
         protected override void drawContents()
         {
-            // A new SpriteBatch is created on every draw.
+            // A new SpriteBatch is created on every draw, and disposed after it.
             SpriteBatch spriteBatch = new SpriteBatch(graphicsDevice);
             spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.SaveState);
             // The image is scaled by the factor from load and centred in size.
             spriteBatch.Draw(image, new Rectangle((int)((size.X - image.Width * scale) / 2), (int)((size.Y - image.Height * scale) / 2), (int)(image.Width * scale), (int)(image.Height * scale)), Color.White);
             spriteBatch.End();
+            spriteBatch.Dispose();
             if (isProgressBarDesired())
             {
                 // The bar receives whether the message text changed since the previous draw.
@@ -96,7 +97,7 @@ namespace Draranor.SplashScreens
             Point progressBarSize = new Point((int)(400 * scale), (int)(22 * scale));
             // These are computed even without a bar, because the message is placed relative to
             // them.
-            Point progressBarPosition = new Point((int)(((size.X + image.Width) / 2 - progressBarSize.X - 35) * scale), (int)(((size.Y + image.Height) / 2 - progressBarSize.Y - 75) * scale));
+            Point progressBarPosition = new Point((int)((size.X + image.Width * scale) / 2 - progressBarSize.X - 35 * scale), (int)((size.Y + image.Height * scale) / 2 - progressBarSize.Y - 75 * scale));
             if (isProgressBarDesired())
             {
                 progressBar.setPosition(progressBarPosition);

@@ -29,6 +29,7 @@ namespace Draranor.SplashScreens
 			this.color=Color.White;
 			this.origin=Origin.TopLeft;
 			this.scale=scale;
+			this.text="";
 		}
 
 		/// <summary>
@@ -95,7 +96,7 @@ namespace Draranor.SplashScreens
 		{
 			Vector2 messagePosition=
 				calculateMessageOrigin(text, position, origin);
-			// A new sprite batch is created on every draw call.
+			// A new sprite batch is created on every draw call, and disposed after it.
 			SpriteBatch spriteBatch=new SpriteBatch(graphicsDevice);
 
 			spriteBatch.Begin(SpriteBlendMode.None, SpriteSortMode.Immediate, SaveStateMode.SaveState);
@@ -103,6 +104,7 @@ namespace Draranor.SplashScreens
 				// field is not passed to it.
 				new SpriteText(graphicsDevice, text, font, scale,messagePosition, false).draw(brightness);
 			spriteBatch.End();
+			spriteBatch.Dispose();
 		}
 
 		/// <summary>

@@ -33,9 +33,8 @@ namespace Draranor.SplashScreens
             }
             message = new Message(this.graphicsDevice, effects, font, 10);
             message.setOrigin(Origin.MiddleCenter);
-            // This uses the parameter size, not this.size, so in preview mode the message still
-            // centres on the caller's size.
-            message.setPosition((int)(size.X / 2), (int)(size.Y / 2));
+            // Centred on this.size, the preview area in preview mode.
+            message.setPosition((int)(this.size.X / 2), (int)(this.size.Y / 2));
         }
 
         private void clearDrawPresent()

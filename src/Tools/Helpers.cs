@@ -111,11 +111,11 @@ namespace Draranor.Tools
 			string frameRate;
 
 			// A frame that took a second or more is shown as "< 1". Otherwise the rate comes from
-			// the milliseconds part, so 20 ms shows 50 and 30 ms shows 33.3.
+			// the milliseconds, fractions included, so 20 ms shows 50 and 30 ms shows 33.3.
 			if(gameTime.ElapsedRealTime.Seconds>0)
 				frameRate="< 1";
 			else
-				frameRate=Math.Round(1000.0/gameTime.ElapsedRealTime.Milliseconds, 1).ToString();
+				frameRate=Math.Round(1000.0/gameTime.ElapsedRealTime.TotalMilliseconds, 1).ToString();
 
 			// SaveStateMode.SaveState restores the device state afterwards, so the 3D drawing that
 			// follows is unaffected by the sprite batch.

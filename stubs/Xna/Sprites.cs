@@ -51,7 +51,7 @@ namespace Microsoft.Xna.Framework.Graphics
         }
     }
 
-    public class SpriteBatch
+    public class SpriteBatch : IDisposable
     {
         private readonly GraphicsDevice graphicsDevice;
         private Drawing.Graphics graphics;
@@ -100,6 +100,8 @@ namespace Microsoft.Xna.Framework.Graphics
 
         public void DrawString(SpriteFont spriteFont, string text, Vector2 position, Color color, float rotation, Vector2 origin, float scale, SpriteEffects effects, float layerDepth)
         {
+            if (text == null)
+                throw new ArgumentNullException("text");
             GraphicsState state = graphics.Save();
             graphics.TranslateTransform(position.X, position.Y);
             graphics.RotateTransform(rotation * 180 / MathHelper.Pi);
@@ -114,6 +116,13 @@ namespace Microsoft.Xna.Framework.Graphics
             if (graphics == null)
                 throw new InvalidOperationException("Begin must be called before End.");
             graphics.Dispose();
+            graphics = null;
+        }
+
+        public void Dispose()
+        {
+            if (graphics != null)
+                graphics.Dispose();
             graphics = null;
         }
     }

@@ -20,15 +20,16 @@ namespace CombatTraining.Tests
             Sequencer sequencer = NewSequencer();
             sequencer.start(TestSupport.At(0), 10, 1000);
 
-            // Each update gives the value under the state that the previous update left.
+            // Each update gives the value on the curve of the phase that its time lies in.
             Assert.Equal(22.5, sequencer.update(TestSupport.At(500)), 3);
-            Assert.Equal(60, sequencer.update(TestSupport.At(1000)), 3);
+            Assert.Equal(110, sequencer.update(TestSupport.At(1500)), 3);
             Assert.Equal(Sequencer.AnimationState.Run, sequencer.getState());
             Assert.Equal(460, sequencer.update(TestSupport.At(5000)), 3);
             Assert.Equal(960, sequencer.update(TestSupport.At(10000)), 3);
             Assert.Equal(Sequencer.AnimationState.SlowDown, sequencer.getState());
             Assert.Equal(997.5, sequencer.update(TestSupport.At(10500)), 3);
-            Assert.Equal(1010, sequencer.update(TestSupport.At(11000)), 3);
+            // Past the end it gives the target.
+            Assert.Equal(1010, sequencer.update(TestSupport.At(11500)), 3);
             Assert.False(sequencer.isActive());
             Assert.Equal(1010, sequencer.getTargetValue());
         }
@@ -60,8 +61,8 @@ namespace CombatTraining.Tests
         {
             Sequencer sequencer = new ModuloSequencer(TimeSpan.FromMilliseconds(1000), 0.1f, (float)(Math.PI * 2));
             sequencer.start(TestSupport.At(0), 6, 2);
-            // A 141 ms ramp each way: 6.994 and then 8, each less a whole turn.
-            Assert.Equal(6.994 - Math.PI * 2, sequencer.update(TestSupport.At(141)), 2);
+            // A 141 ms ramp each way: 6.5 at 100 ms and then 8, each less a whole turn.
+            Assert.Equal(6.5 - Math.PI * 2, sequencer.update(TestSupport.At(100)), 3);
             Assert.Equal(8 - Math.PI * 2, sequencer.update(TestSupport.At(282)), 3);
         }
     }

@@ -39,7 +39,7 @@ namespace CombatTraining.Tests
         [Theory]
         [InlineData(TransparencyHandling.DrawOpaque, "glass", true, false)]
         [InlineData(TransparencyHandling.DrawTransparent, "glass", false, true)]
-        [InlineData(TransparencyHandling.DrawAll, "glass", false, true)]
+        [InlineData(TransparencyHandling.DrawAll, "glass", true, true)]
         [InlineData(TransparencyHandling.DrawTransparent, null, false, false)]
         public void EachPassDrawsItsOwnMeshes(TransparencyHandling handling, string transparentMeshName, bool bodyDrawn, bool glassDrawn)
         {
@@ -78,6 +78,15 @@ namespace CombatTraining.Tests
             Assert.True(ahead.Z < -99, "not ahead: " + ahead);
             Assert.InRange(ahead.X, -0.1f, 0.1f);
             Assert.InRange(ahead.Y, -0.8f, -0.6f);
+        }
+
+        [Fact]
+        public void CockpitCameraWithoutVesselLooksFromItsOffsetToItsTarget()
+        {
+            Camera camera = new CockpitCamera(device, 60);
+            camera.update(TestSupport.At(16));
+
+            Assert.Equal(Matrix.CreateLookAt(Vector3.Forward, Vector3.Backward, Vector3.Up), camera.getViewMatrix());
         }
 
         [Fact]

@@ -78,13 +78,23 @@ namespace CombatTraining.Tests
             splashScreen.load(TestSupport.Content(directory));
 
             Point barSize = new Point((int)(400 * scale), (int)(22 * scale));
-            Point barPosition = new Point((int)(((800 + imageWidth) / 2 - barSize.X - 35) * scale), (int)(((600 + imageHeight) / 2 - barSize.Y - 75) * scale));
+            // 35 and 75 (scaled) in from the drawn image's lower right corner.
+            Point barPosition = new Point((int)((800 + imageWidth * scale) / 2 - barSize.X - 35 * scale), (int)((600 + imageHeight * scale) / 2 - barSize.Y - 75 * scale));
             Assert.Equal(barSize, splashScreen.getProgressBar().getSize());
             Assert.Equal(barPosition, splashScreen.getProgressBar().getPosition());
             Message message = splashScreen.getMessage();
             Assert.Equal(new Point(barPosition.X, (int)(barPosition.Y + barSize.Y + 5 * scale)), message.getPosition());
             Assert.Equal(0.5f * scale, message.getScale());
             Assert.Equal(Origin.TopLeft, message.getOrigin());
+        }
+
+        [Fact]
+        public void SplashScreenDrawsBeforeAnyMessageIsSet()
+        {
+            ImageSplashScreen splashScreen = new ImageSplashScreen(device, null, font, new Point(800, 600), false, TimeSpan.Zero, "CombatTrainingTitle");
+            splashScreen.load(TestSupport.Content(TestSupport.ContentDirectory));
+
+            splashScreen.draw();
         }
 
         [Theory]

@@ -161,8 +161,10 @@ namespace Draranor.Components.Actors
             {
                 return;
             }
-            // DrawAll takes the blended path too, so it draws only the transparent meshes.
-            // DrawNone and DrawOpaque draw only the opaque ones.
+            // DrawAll draws the opaque meshes and then takes the blended path for the transparent
+            // ones. DrawNone and DrawOpaque draw only the opaque ones.
+            if (handling == TTransparencyHandling.TransparencyHandling.DrawAll)
+                drawMeshes(model, camera, worldMatrix, boneTransforms, renderState, false, transparentMeshNames);
             alphaBlending = handling == TTransparencyHandling.TransparencyHandling.DrawAll || handling == TTransparencyHandling.TransparencyHandling.DrawTransparent;
             drawMeshes(model, camera, worldMatrix, boneTransforms, renderState, alphaBlending, transparentMeshNames);
         }
