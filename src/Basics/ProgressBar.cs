@@ -63,8 +63,8 @@ namespace Draranor.Basics
             Point positionPoint = new Point((int)position.X, (int)position.Y);
             Point sizePoint = new Point((int)this.size.X, (int)this.size.Y);
 
-            // A new SpriteBatch is made on every call and disposed after it; SaveState restores device state so the 3D
-            // renderer is not disturbed.
+            // A new SpriteBatch is made on every call and disposed after it; SaveState restores
+            // device state so the 3D renderer is not disturbed.
             spriteBatch = new SpriteBatch(graphicsDevice);
             spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.SaveState);
 
