@@ -86,7 +86,7 @@ namespace Draranor.Cameras
             return aspectRatio;
         }
 
-        public float getfieldOfView()
+        public float getFieldOfView()
         {
             return fieldOfView;
         }
