@@ -16,21 +16,21 @@ namespace Draranor.Cameras
         protected int updateCount;
         protected Vector3 currentPosition;
 
-        public CockpitCamera(GraphicsDevice graphicsDevice, float fieldOfViewInRadians)
-            : this(graphicsDevice, fieldOfViewInRadians, 10, 1000000)
+        public CockpitCamera(GraphicsDevice graphicsDevice, float fieldOfViewInDegrees)
+            : this(graphicsDevice, fieldOfViewInDegrees, 10, 1000000)
         {
         }
 
         /// <summary>
         /// This chain passes a null provider: the camera then stays at the origin, unturned.
         /// </summary>
-        public CockpitCamera(GraphicsDevice graphicsDevice, float fieldOfViewInRadians, float nearPlaneDistance, float farPlaneDistance)
-            : this(graphicsDevice, fieldOfViewInRadians, nearPlaneDistance, farPlaneDistance, Vector3.Forward, Vector3.Backward, Vector3.Zero, null, Vector3.Up)
+        public CockpitCamera(GraphicsDevice graphicsDevice, float fieldOfViewInDegrees, float nearPlaneDistance, float farPlaneDistance)
+            : this(graphicsDevice, fieldOfViewInDegrees, nearPlaneDistance, farPlaneDistance, Vector3.Forward, Vector3.Backward, Vector3.Zero, null, Vector3.Up)
         {
         }
 
-        public CockpitCamera(GraphicsDevice graphicsDevice, float fieldOfViewInRadians, float nearPlaneDistance, float farPlaneDistance, Vector3 offset, Vector3 targetPosition, Vector3 drift, IVesselDataProvider vesselDataProvider, Vector3 upDirection)
-            : base(graphicsDevice, fieldOfViewInRadians, nearPlaneDistance, farPlaneDistance, vesselDataProvider == null ? Vector3.Zero : vesselDataProvider.getPosition(), targetPosition, upDirection)
+        public CockpitCamera(GraphicsDevice graphicsDevice, float fieldOfViewInDegrees, float nearPlaneDistance, float farPlaneDistance, Vector3 offset, Vector3 targetPosition, Vector3 drift, IVesselDataProvider vesselDataProvider, Vector3 upDirection)
+            : base(graphicsDevice, fieldOfViewInDegrees, nearPlaneDistance, farPlaneDistance, vesselDataProvider == null ? Vector3.Zero : vesselDataProvider.getPosition(), targetPosition, upDirection)
         {
             this.drift = drift;
             this.offset = offset;

@@ -43,19 +43,19 @@ namespace Draranor.Cameras
         /// A vessel provider serves as both target and orientation source.
         /// </summary>
         public DummyCamera(GraphicsDevice graphicsDevice,
-            float fieldOfViewInRadians, float nearPlaneDistance, float farPlaneDistance,
+            float fieldOfViewInDegrees, float nearPlaneDistance, float farPlaneDistance,
             Vector3 startPosition, Vector3 drift, IVesselDataProvider vesselDataProvider,
             Vector3 upDirection) :
-            this(graphicsDevice, fieldOfViewInRadians, nearPlaneDistance, farPlaneDistance,
+            this(graphicsDevice, fieldOfViewInDegrees, nearPlaneDistance, farPlaneDistance,
             startPosition, drift, (IPositionProvider)vesselDataProvider,
             upDirection, (IYawRollPitchProvider)vesselDataProvider)
         { }
 
         public DummyCamera(GraphicsDevice graphicsDevice,
-            float fieldOfViewInRadians, float nearPlaneDistance, float farPlaneDistance,
+            float fieldOfViewInDegrees, float nearPlaneDistance, float farPlaneDistance,
             Vector3 startPosition, Vector3 drift, IPositionProvider targetPositionProvider,
           Vector3 upDirection, IYawRollPitchProvider yawRollPitchProvider) :
-            base(graphicsDevice, fieldOfViewInRadians, nearPlaneDistance, farPlaneDistance,
+            base(graphicsDevice, fieldOfViewInDegrees, nearPlaneDistance, farPlaneDistance,
                 startPosition, Vector3.Backward, upDirection)
         {
             // startPosition and position 'suppose' to be the same at the start

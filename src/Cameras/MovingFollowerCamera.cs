@@ -16,24 +16,24 @@ namespace Draranor.Cameras {
         /// <summary>
         /// Uses a near plane of 10 and a far plane of 1000000.
         /// </summary>
-        public MovingFollowerCamera(GraphicsDevice graphicsDevice, float fieldOfViewInRadians) : this(graphicsDevice, fieldOfViewInRadians, 10, 1000000) {
+        public MovingFollowerCamera(GraphicsDevice graphicsDevice, float fieldOfViewInDegrees) : this(graphicsDevice, fieldOfViewInDegrees, 10, 1000000) {
         }
 
         /// <summary>
         /// Starts at Vector3.Forward with no drift and no providers, so it stays still and looks at
         /// the base class target position.
         /// </summary>
-        public MovingFollowerCamera(GraphicsDevice graphicsDevice, float fieldOfViewInRadians, float nearPlaneDistance, float farPlaneDistance) : this(graphicsDevice, fieldOfViewInRadians, nearPlaneDistance, farPlaneDistance, Vector3.Forward, Vector3.Zero, null, Vector3.Up, null) {
+        public MovingFollowerCamera(GraphicsDevice graphicsDevice, float fieldOfViewInDegrees, float nearPlaneDistance, float farPlaneDistance) : this(graphicsDevice, fieldOfViewInDegrees, nearPlaneDistance, farPlaneDistance, Vector3.Forward, Vector3.Zero, null, Vector3.Up, null) {
         }
 
         /// <summary>
         /// The one vessel data provider is passed as both the target position provider and the yaw,
         /// roll and pitch provider, so it has to implement both interfaces.
         /// </summary>
-        public MovingFollowerCamera(GraphicsDevice graphicsDevice, float fieldOfViewInRadians, float nearPlaneDistance, float farPlaneDistance, Vector3 startPosition, Vector3 drift, IVesselDataProvider vesselDataProvider, Vector3 upDirection) : this(graphicsDevice, fieldOfViewInRadians, nearPlaneDistance, farPlaneDistance, startPosition, drift, vesselDataProvider, upDirection, vesselDataProvider) {
+        public MovingFollowerCamera(GraphicsDevice graphicsDevice, float fieldOfViewInDegrees, float nearPlaneDistance, float farPlaneDistance, Vector3 startPosition, Vector3 drift, IVesselDataProvider vesselDataProvider, Vector3 upDirection) : this(graphicsDevice, fieldOfViewInDegrees, nearPlaneDistance, farPlaneDistance, startPosition, drift, vesselDataProvider, upDirection, vesselDataProvider) {
         }
 
-        public MovingFollowerCamera(GraphicsDevice graphicsDevice, float fieldOfViewInRadians, float nearPlaneDistance, float farPlaneDistance, Vector3 startPosition, Vector3 drift, IPositionProvider targetPositionProvider, Vector3 upDirection, IYawRollPitchProvider yawRollPitchProvider) : base(graphicsDevice, fieldOfViewInRadians, nearPlaneDistance, farPlaneDistance, startPosition, Vector3.Backward, upDirection) {
+        public MovingFollowerCamera(GraphicsDevice graphicsDevice, float fieldOfViewInDegrees, float nearPlaneDistance, float farPlaneDistance, Vector3 startPosition, Vector3 drift, IPositionProvider targetPositionProvider, Vector3 upDirection, IYawRollPitchProvider yawRollPitchProvider) : base(graphicsDevice, fieldOfViewInDegrees, nearPlaneDistance, farPlaneDistance, startPosition, Vector3.Backward, upDirection) {
             this.startPosition = startPosition;
             this.drift = drift;
             this.targetPositionProvider = targetPositionProvider;

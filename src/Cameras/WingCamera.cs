@@ -12,9 +12,9 @@ namespace Draranor.Cameras
 		/// World space constructor.
 		/// </summary>
 		/// <param name="graphicsDevice">The graphics device.</param>
-		/// <param name="fieldOfViewInRadians">The filed of view in radians.</param>
+		/// <param name="fieldOfViewInDegrees">The field of view in degrees.</param>
 		public WingCamera(GraphicsDevice graphicsDevice,
-			float fieldOfViewInRadians):base(graphicsDevice, fieldOfViewInRadians)
+			float fieldOfViewInDegrees):base(graphicsDevice, fieldOfViewInDegrees)
 		{}
 
 		/// <summary>
