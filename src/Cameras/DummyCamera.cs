@@ -35,8 +35,8 @@ namespace Draranor.Cameras
         public DummyCamera(GraphicsDevice graphicsDevice,
             float fieldOfView, float nearPlaneDistance, float farPlaneDistance)
             : this(graphicsDevice, fieldOfView, nearPlaneDistance, farPlaneDistance,
-            Vector3.Forward, Vector3.Zero, (IPositionProvider)null,
-          Vector3.Up, (IYawRollPitchProvider)null)
+            Vector3.Forward, Vector3.Zero, null,
+          Vector3.Up, null)
         { }
 
         /// <summary>
@@ -47,8 +47,8 @@ namespace Draranor.Cameras
             Vector3 startPosition, Vector3 drift, IVesselDataProvider vesselDataProvider,
             Vector3 upDirection) :
             this(graphicsDevice, fieldOfViewInDegrees, nearPlaneDistance, farPlaneDistance,
-            startPosition, drift, (IPositionProvider)vesselDataProvider,
-            upDirection, (IYawRollPitchProvider)vesselDataProvider)
+            startPosition, drift, vesselDataProvider,
+            upDirection, vesselDataProvider)
         { }
 
         public DummyCamera(GraphicsDevice graphicsDevice,
