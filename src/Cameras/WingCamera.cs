@@ -25,8 +25,6 @@ namespace Draranor.Cameras
 		public override bool update(GameTime gameTime)
 		{
 			// The position is never changed, so this camera never reports a new view.
-			position=position;
-
 			return false;
 		}
 
