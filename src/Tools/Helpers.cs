@@ -171,7 +171,7 @@ namespace Draranor.Tools
 		/// Gets the rotation of the dimensions.
 		/// </summary>
 		/// <returns>The rotation.</returns>
-		public Matrix getDimensionsRotiation()
+		public Matrix getDimensionsRotation()
 		{
 			return dimensionsRotation;
 		}
@@ -180,7 +180,7 @@ namespace Draranor.Tools
 		/// Sets the rotation of the dimensions.
 		/// </summary>
 		/// <param name="rotation">The rotation.</param>
-		public void setDimensionsScale(Matrix rotation)
+		public void setDimensionsRotation(Matrix rotation)
 		{
 			dimensionsRotation=rotation;
 		}
