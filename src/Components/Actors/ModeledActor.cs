@@ -79,7 +79,7 @@ namespace Draranor.Components.Actors
             effect.DirectionalLight0.SpecularColor = specularColor;
         }
 
-        public Vector3 getBaryCenterOffset()
+        public Vector3 getBarycenterOffset()
         {
             return barycenterOffset;
         }
