@@ -541,7 +541,7 @@ namespace Draranor.ScreenSaver
             if (neverShowTitle) return;
 
             float opacity;
-			int delayMillisecs;
+			int delaySeconds;
 			int milliSecs;
 			TimeSpan actualTimeSpan;
 
@@ -563,29 +563,28 @@ namespace Draranor.ScreenSaver
 				return;
 			}
 
-			// Despite its name, this value is whole seconds since the title delay; it is negative
-			// before the delay ends.
-			delayMillisecs = (actualTimeSpan.Seconds - titleDelaySeconds);
+			// Whole seconds since the title delay ended; negative before it ends.
+			delaySeconds = (actualTimeSpan.Seconds - titleDelaySeconds);
 			// Milliseconds since the fade-in started; for example, at 15.5 s this is 2*1000+500 =
 			// 2500, which gives an opacity of 0.5 over the 5 s fade.
-			milliSecs = delayMillisecs * 1000 + actualTimeSpan.Milliseconds;
+			milliSecs = delaySeconds * 1000 + actualTimeSpan.Milliseconds;
 
 			// Outside the three phases every line is still drawn, but at opacity 0.
 			opacity = 0;
-			if (delayMillisecs >= 0 && delayMillisecs < titleFadeInSeconds)
+			if (delaySeconds >= 0 && delaySeconds < titleFadeInSeconds)
 			{
 				// Fade in
-				opacity = (float)((float)milliSecs / (float)(titleFadeInSeconds * 1000));
+				opacity = (float)milliSecs / (titleFadeInSeconds * 1000);
 			}
-			else if (delayMillisecs >= titleFadeInSeconds && delayMillisecs < (titleFadeInSeconds + titleVisibleSeconds))
+			else if (delaySeconds >= titleFadeInSeconds && delaySeconds < (titleFadeInSeconds + titleVisibleSeconds))
 			{
 				// Fully visible
 				opacity = 1;
 			}
-			else if (delayMillisecs >= (titleFadeInSeconds + titleVisibleSeconds) && delayMillisecs < (titleFadeInSeconds + titleVisibleSeconds + titleFadeOutSeconds))
+			else if (delaySeconds >= (titleFadeInSeconds + titleVisibleSeconds) && delaySeconds < (titleFadeInSeconds + titleVisibleSeconds + titleFadeOutSeconds))
 			{
 				// Fade out
-				opacity = 1 - (float)((float)(milliSecs - (titleFadeInSeconds + titleVisibleSeconds) * 1000) / (float)(titleFadeOutSeconds * 1000));
+				opacity = 1 - (float)(milliSecs - (titleFadeInSeconds + titleVisibleSeconds) * 1000) / (titleFadeOutSeconds * 1000);
 			}
 
 			titleLine1.draw(opacity);
