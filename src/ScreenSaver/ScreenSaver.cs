@@ -134,7 +134,7 @@ namespace Draranor.ScreenSaver
 		/// width and height are only the window size used in preview; full screen takes the display
 		/// mode's size instead.
 		/// </summary>
-		public ScreenSaver(bool isPreview, int width, Int32 height)
+		public ScreenSaver(bool isPreview, int width, int height)
 		{
 			this.width = width;
 			this.height = height;
