@@ -185,8 +185,8 @@ namespace Draranor.Animators
                 throw new InvalidOperationException("Sequencer active");
             }
 
-            // A scaling factor of zero or less is rejected, although the shown code does not
-            // otherwise use the factor.
+            // A scaling factor of zero or less is rejected, although nothing else uses the
+            // factor.
             if (scalingFactor <= 0.0)
             {
                 throw new InvalidOperationException("Zero or negative scaling factor");
@@ -301,10 +301,9 @@ namespace Draranor.Animators
 
         public override float getValue()
         {
-            double hack = base.getValue();
             // Wraps the value, for example to keep an angle within one turn. In C# the result of %
             // keeps the sign of the left operand, so negative values stay negative.
-            return (float)(hack % (double)modulo);
+            return (float)(base.getValue() % (double)modulo);
         }
     }
 }
