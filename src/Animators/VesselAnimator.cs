@@ -254,7 +254,7 @@ namespace Draranor.Animators
         {
             // Distance is run from 0 with the current speed scaled; the sequencer value itself is
             // not applied to position, base.update still moves the vessel.
-            forwardSequencer.start(gameTime, 0f, distance, (float)(speed * speedScale));
+            forwardSequencer.start(gameTime, 0f, distance, speed * speedScale);
         }
 
         public void climb(GameTime gameTime, float climbDelta, float climbSpeed)
