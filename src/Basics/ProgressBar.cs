@@ -87,7 +87,7 @@ namespace Draranor.Basics
             // current percentage
             spriteBatch.Draw(texture,
                 new Rectangle(positionPoint.X + 4, positionPoint.Y + 4,
-                    (int)((float)currentStepNumber / (float)numberOfSteps * (float)(sizePoint.X - 6)), sizePoint.Y - 6),
+                    (int)(currentStepNumber / numberOfSteps * (sizePoint.X - 6)), sizePoint.Y - 6),
                 Color.White);
 
             spriteBatch.End();
