@@ -193,8 +193,6 @@ namespace Draranor.ScreenSaver
 		/// </summary>
 		protected override void createComponents()
 		{
-			GraphicsDevice graphicsDevice=this.graphicsDevice;
-
 			helpers.showDimensions(false);
 			// Scale 10000 makes the axes reach well past the carrier. They stay hidden unless
 			// shown.
