@@ -193,10 +193,9 @@ namespace Draranor.ScreenSaver
 		/// </summary>
 		protected override void createComponents()
 		{
-			helpers.showDimensions(false);
 			// Scale 10000 makes the axes reach well past the carrier. They stay hidden unless
 			// shown.
-			helpers.showDimensions(false);
+			helpers.showDimensions(ShowDimensions);
 			helpers.setDimensionsPosition(Vector3.Zero);
 			helpers.setDimensionsScale(10000);
 
