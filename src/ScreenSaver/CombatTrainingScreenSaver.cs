@@ -61,10 +61,9 @@ namespace Draranor.ScreenSaver
 			if(cameraIndex==0) // Cockpit camera
 			{
 				cameraSettingExpirationType=ExpirationType.Lifetime;
-				// A TimeSpan tick is 100 ns, so milliseconds times 10000 gives a lifetime of 3 to
-				// 8 seconds.
+				// A lifetime of 3 to 8 seconds, from milliseconds counted in ticks.
 				cameraSettingExpirationTime=gameTime.TotalRealTime
-					+new TimeSpan(randomGenerator.Next(3000, 8000)*10000);
+					+new TimeSpan(randomGenerator.Next(3000, 8000)*TimeSpan.TicksPerMillisecond);
 
 				return createCockpitCamera(viper2Animator);
 			}
@@ -72,7 +71,7 @@ namespace Draranor.ScreenSaver
 			{
 				cameraSettingExpirationType=ExpirationType.Lifetime;
 				cameraSettingExpirationTime=gameTime.TotalRealTime
-					+new TimeSpan(randomGenerator.Next(3000, 8000)*10000);
+					+new TimeSpan(randomGenerator.Next(3000, 8000)*TimeSpan.TicksPerMillisecond);
 
 				return createFrontCamera(viper2Animator);
 			}
@@ -80,7 +79,7 @@ namespace Draranor.ScreenSaver
 			{
 				cameraSettingExpirationType=ExpirationType.Lifetime;
 				cameraSettingExpirationTime=gameTime.TotalRealTime
-					+new TimeSpan(randomGenerator.Next(3000, 8000)*10000);
+					+new TimeSpan(randomGenerator.Next(3000, 8000)*TimeSpan.TicksPerMillisecond);
 
 				return createCannonCamera(viper2Animator);
 			}
