@@ -303,7 +303,7 @@ namespace Draranor.Animators
         {
             // Wraps the value, for example to keep an angle within one turn. In C# the result of %
             // keeps the sign of the left operand, so negative values stay negative.
-            return (float)(base.getValue() % (double)modulo);
+            return base.getValue() % modulo;
         }
     }
 }
